@@ -119,7 +119,7 @@ public static class Player {
 	static bool Number(string text, out float value) { return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value); }
 
 	// the active objects, labels with their text, where the bodies and the camera are, and the clips playing
-	public static string Show() {
+	static string Show() {
 		List<string> shown = new List<string>();
 		List<string> playing = new List<string>();
 		foreach(GameObject gameObject in Engine.scene.Where(g => g.activeSelf)) {

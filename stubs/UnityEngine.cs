@@ -137,7 +137,7 @@ namespace UnityEngine {
 	public class Camera : Component {
 		public float orthographicSize = 1;
 
-		public static Camera main { get { return Engine.scene.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<Camera>().FirstOrDefault(); } }
+		public static Camera main { get { return Engine.Behaviours().OfType<Camera>().FirstOrDefault(); } }
 
 		// an orthographic camera looking along z; the point's z is its distance in front of the camera
 		public Vector3 ScreenToWorldPoint(Vector3 position) {
@@ -267,7 +267,7 @@ namespace UnityEngine {
 				Resume((MonoBehaviour)component, (IEnumerator)result);
 		}
 
-		static List<Component> Behaviours() { return scene.Where(g => g.activeSelf).SelectMany(g => g.components).ToList(); }
+		internal static List<Component> Behaviours() { return scene.Where(g => g.activeSelf).SelectMany(g => g.components).ToList(); }
 
 		// Start where due, the trigger's OnTriggerEnter (the physics' step), Update, coroutines, then a level load
 		public static void Frame(float deltaTime, GameObject triggered = null) {

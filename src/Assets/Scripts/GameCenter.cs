@@ -3,7 +3,7 @@ using UnityEngine;
 public class GameCenter : MonoBehaviour
 {
 	[System.NonSerialized]
-	public static System.Action<int> sendScore=new System.Action<int>(ReportScore);
+	public static System.Action<int> sendScore=ReportScore;
 	
 	// Use this for initialization
 	void Start() {}
@@ -13,7 +13,7 @@ public class GameCenter : MonoBehaviour
 
 	static void ReportScore(int score)
 	{
-		Social.ReportScore((long)score,"com.dorneno.GigamoriBurger.HighScore",new System.Action<bool>(result=>
+		Social.ReportScore(score,"com.dorneno.GigamoriBurger.HighScore",result=>
 			{
 				if(result==true){
 					Debug.Log("Successfully send score : "+score);
@@ -21,6 +21,6 @@ public class GameCenter : MonoBehaviour
 				}else{
 					Debug.Log("Failed to send score : "+score);
 				}
-			}));
+			});
 	}
 }

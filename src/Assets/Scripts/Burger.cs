@@ -126,13 +126,13 @@ public class Burger : MonoBehaviour {
 							}
 						}
 						
-						if( Input.GetTouch(0).phase == TouchPhase.Stationary &&!(burgerClone==null)&&canDrop==true && clickState==1)
+						if( Input.GetTouch(0).phase == TouchPhase.Stationary &&burgerClone!=null&&canDrop==true && clickState==1)
 						{
 							mousePos= new Vector3(Input.GetTouch(0).position.x,Input.GetTouch(0).position.y,-0.1f);
 							worldPos = Camera.main.ScreenToWorldPoint(mousePos);
 							burgerClone.transform.position=worldPos;
 							burgerClone.freezeRotation =true;
-						}else if(Input.GetTouch(0).phase == TouchPhase.Ended&&!(burgerClone==null)&&canDrop==true&& clickState==1)
+						}else if(Input.GetTouch(0).phase == TouchPhase.Ended&&burgerClone!=null&&canDrop==true&& clickState==1)
 						{
 							clickState=0;
 							canDrop=false;	
@@ -144,7 +144,7 @@ public class Burger : MonoBehaviour {
 							burgerClone.constraints =RigidbodyConstraints.FreezeRotationX|RigidbodyConstraints.FreezeRotationY;
 							
 							
-							if(!(burgerCount==0)&&burgerCount%5==0 && cameraZoomOut==false){
+							if(burgerCount!=0&&burgerCount%5==0 && cameraZoomOut==false){
 								cameraZoomOut=true;
 								bunZoomOut=true;
 								

@@ -168,7 +168,7 @@ public class GameController : MonoBehaviour {
 				Binding.SendScore(Burger.burgerCount);
 			}
 			
-			if(isFinish==true&&!(Mathf.Ceil(countDown)<=0)&&countDownStart==true){
+			if(isFinish==true&&Mathf.Ceil(countDown)>0&&countDownStart==true){
 				countDownStart=false;
 				musicAudio.loop=true;//if true loop
 				musicAudio.clip=countDownAudio;//what sound
